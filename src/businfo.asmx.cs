@@ -29,6 +29,7 @@ namespace CymeVel
 		/// </summary>
 		private void InitializeComponent()
 		{
+			System.Configuration.AppSettingsReader configurationAppSettings = new System.Configuration.AppSettingsReader();
 			this.conDBMag = new System.Data.SqlClient.SqlConnection();
 			this.scCustomer_All = new System.Data.SqlClient.SqlCommand();
 			this.scTitle_CustomerID = new System.Data.SqlClient.SqlCommand();
@@ -41,8 +42,7 @@ namespace CymeVel
 			// 
 			// conDBMag
 			// 
-			this.conDBMag.ConnectionString = "data source=dbserver.example;initial catalog=DBmag;password=<password>;persist security info=T" +
-				"rue;user id=sa;workstation id=dbserver.example;packet size=4096";
+			this.conDBMag.ConnectionString = ((string)(configurationAppSettings.GetValue("conDBMag.ConnectionString", typeof(string))));
 			// 
 			// scCustomer_All
 			// 

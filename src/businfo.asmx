@@ -1,0 +1,1 @@
+<%@ WebService Language="c#" Codebehind="businfo.asmx.cs" Class="CymeVel.businfo" %>
