@@ -31,7 +31,7 @@ servers() {
 	mariadb -S "$RUN/mariadb.sock" -e 'CREATE DATABASE IF NOT EXISTS DBmag CHARACTER SET utf8mb4'
 	mariadb -S "$RUN/mariadb.sock" DBmag <DBmag.sql
 
-	dotnet "$RUN/stub/SqlServerStandIn.dll" 1433 "Server=$RUN/mariadb.sock;Protocol=Unix;User ID=root;Database=DBmag" &
+	dotnet "$RUN/stub/SqlServerStandIn.dll" "Server=$RUN/mariadb.sock;Protocol=Unix;User ID=root;Database=DBmag" &
 	fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:9000 >"$RUN/fastcgi.log" 2>&1 &
 	nginx -p "$ROOT/" -c nginx.conf &
 	for i in $(seq 60); do curl -sf -o /dev/null 'http://127.0.0.1:8080/businfo.asmx?WSDL' && return; sleep 1; done

@@ -1,14 +1,14 @@
 // Stand-in for SQL Server: it listens for the TDS protocol that the service's SqlClient speaks
 // and hands each SQL batch and stored-procedure call to MariaDB through MySqlConnector, then
 // sends MariaDB's result sets (int and string columns) or its error back as TDS tokens.
-// Usage: dotnet SqlServerStandIn.dll <port> <MySqlConnector connection string>
+// Usage: dotnet SqlServerStandIn.dll <MySqlConnector connection string> [port, 1433 by default]
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using MySqlConnector;
 
-int port = int.Parse(args[0]);
-string mariaDb = args[1];
+string mariaDb = args[0];
+int port = args.Length > 1 ? int.Parse(args[1]) : 1433;
 var listener = new TcpListener(IPAddress.Loopback, port);
 listener.Start();
 Console.WriteLine($"SQL Server stand-in listening on 127.0.0.1:{port}");
@@ -124,8 +124,8 @@ class TdsSession
                 WriteDone(w, 0xFD, 0, 0);
                 break;
             case 0x01: // SQL batch
-                string text = Encoding.Unicode.GetString(request, AllHeadersLength(request), request.Length - AllHeadersLength(request));
-                Execute(output, new MySqlCommand(text, db), false);
+                int start = AllHeadersLength(request);
+                Execute(output, new MySqlCommand(Encoding.Unicode.GetString(request, start, request.Length - start), db), false);
                 break;
             case 0x03: // RPC
                 Execute(output, ReadRpc(request), true);
