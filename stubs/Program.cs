@@ -113,13 +113,12 @@ class TdsSession
                 w.Write((byte)5);
                 w.Write(Collation);
                 w.Write((byte)0);
-                var program = Encoding.Unicode.GetBytes("SqlServerStandIn");
+                const string program = "SqlServerStandIn";
                 w.Write((byte)0xAD);
-                w.Write((short)(1 + 4 + 1 + program.Length + 4));
+                w.Write((short)(1 + 4 + 1 + program.Length * 2 + 4));
                 w.Write((byte)1);
                 w.Write(new byte[] { 0x74, 0x00, 0x00, 0x04 });
-                w.Write((byte)(program.Length / 2));
-                w.Write(program);
+                WriteBVarChar(w, program);
                 w.Write(new byte[] { 16, 0, 0, 0 });
                 WriteDone(w, 0xFD, 0, 0);
                 break;
