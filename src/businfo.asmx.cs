@@ -95,6 +95,15 @@ namespace CymeVel
 
 		protected override void Dispose( bool disposing )
 		{
+			if( disposing )
+			{
+				this.conDBMag.Dispose();
+				this.daCustomers_All.Dispose();
+				this.daTitle_CustomerID.Dispose();
+				this.dsCustomer_All.Dispose();
+				this.dsTitle_CustomerID.Dispose();
+			}
+			base.Dispose( disposing );
 		}
 		
 		#endregion

@@ -83,5 +83,18 @@ namespace CymeVel.Tests
 
             Assert.Equal(new object[] { 2, "Sato Books", 12, "Weekly Garden", 5 }, table.Rows.Cast<DataRow>().Single().ItemArray);
         }
+
+        [Fact]
+        public void DisposeReleasesTheServiceAndItsComponents()
+        {
+            var service = new businfo();
+            bool disposed = false;
+            service.Disposed += (sender, e) => disposed = true;
+
+            service.Dispose();
+
+            Assert.True(disposed);
+            Assert.Throws<System.InvalidOperationException>(() => service.GetCustomer());
+        }
     }
 }
