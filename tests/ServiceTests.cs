@@ -10,7 +10,8 @@ namespace CymeVel.Tests
 {
     /// <summary>
     /// Calls the service that ./run.sh test starts on 127.0.0.1:8080, with tests/data.sql loaded
-    /// into DBmag behind the SQL Server stand-in.
+    /// into DBmag behind the SQL Server stand-in; the Dispose test builds the service in-process
+    /// with src/Web.config's setting.
     /// </summary>
     public class ServiceTests
     {
