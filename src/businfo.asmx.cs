@@ -122,9 +122,7 @@ namespace CymeVel
 		public TitleSet GetTitle(int CustomerID)
 		{
 			// This reuses the shared command, so its parameter value is overwritten on every call.
-			System.Data.SqlClient.SqlCommand cmd = this.daTitle_CustomerID.SelectCommand;
-
-			( cmd.Parameters[ "@CustomerID" ] ).Value = CustomerID;
+			this.daTitle_CustomerID.SelectCommand.Parameters[ "@CustomerID" ].Value = CustomerID;
 
 			// With ID as the primary key, rows already present in dsTitle_CustomerID are updated
 			// rather than duplicated. Rows from an earlier CustomerID on the same instance stay in
